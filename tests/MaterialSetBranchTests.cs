@@ -60,6 +60,7 @@ public class MaterialSetBranchTests
 
     [Theory]
     [InlineData("GvBranch", "LinkButtonselectAllBranch", "LinkButtondeleteAllBranch")]
+    [InlineData("GvProductleve", "LinkBranchSelectA", "LinkBranchClearA")]
     public void SelectAllAndClearTickAndUntickEveryRow(string grid, string selectAll, string clear)
     {
         Open();
@@ -69,5 +70,30 @@ public class MaterialSetBranchTests
         Post(clear);
         Assert.NotEmpty(Rows(grid));
         Assert.All(Rows(grid), r => Assert.False(r.Ticked));
+    }
+
+    [Fact]
+    public void AddInsertsTheTickedShopsAndRefreshesBothLists()
+    {
+        Open();
+        Assert.Equal(new[] { "9003", "9005" }, Rows("GvProductleve").Select(r => r.Id));
+        Assert.Contains("onmouseover=\"currentcolor=this.style.backgroundColor;", html);
+        Post("bntOk", Box("GvProductleve", "9003"), Box("GvProductleve", "9005"));
+        Assert.Equal("9002,9003,9005", Group());
+        Assert.Contains("alert('ทำรายการเรียบร้อย');", html);
+        Assert.Equal(new[] { "9002", "9003", "9005" }, Rows("GvBranch").Select(r => r.Id));
+        Assert.Empty(Rows("GvProductleve"));
+    }
+
+    [Fact]
+    public void AddWithNothingTickedOrAFailedInsertInsertsNothing()
+    {
+        Open();
+        Post("bntOk");
+        Assert.Contains("alert('กรุณาเลือกรายการที่ต้องการ');", html);
+        Open("abc");
+        Post("bntOk", Box("GvProductleve", "9003"));
+        Assert.Contains("alert('ไม่สามารถทำการบันทึกได้ เนื่องจากIncorrect integer value", html);
+        Assert.Equal("9002", Group());
     }
 }

@@ -57,6 +57,7 @@ public class MaterialSetBranch : System.Web.UI.Page
             {
                 KeyID = Request.QueryString["KeyID"].ToString();
                 createShopList();
+                IntProductLevel();
             }
             
         }
