@@ -96,4 +96,16 @@ public class MaterialSetBranchTests
         Assert.Contains("alert('ไม่สามารถทำการบันทึกได้ เนื่องจากIncorrect integer value", html);
         Assert.Equal("9002", Group());
     }
+
+    [Fact]
+    public void SaveKeepsExactlyTheTickedShops()
+    {
+        Open();
+        Post("bntDeleteShop", Box("GvBranch", "9003"));
+        Assert.Equal("9003", Group());
+        Assert.Contains("alert('บันทึกรายการเรียบร้อย');", html);
+        Assert.Equal(new[] { ("9002", false), ("9003", true), ("9005", false) }, Rows("GvBranch").Select(r => (r.Id, r.Ticked)));
+        Post("bntDeleteShop");
+        Assert.Equal("", Group());
+    }
 }

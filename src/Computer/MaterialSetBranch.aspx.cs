@@ -308,7 +308,7 @@ public class MaterialSetBranch : System.Web.UI.Page
     protected void bntDeleteShop_Click(object sender, EventArgs e)
     {
         ArrayList arrStr = checkedShopID();
-        string SQLIN = "";
+        string SQLIN = " Delete from materialdocumenttypeselectsettingshop where SettingGroupID ='" + MySqlHelper.EscapeString(Request.QueryString["KeyID"].ToString()) + "'; \r\n";
       
         int iLang = Convert.ToInt32(Session["LangID"]);
         if (arrStr.Count > 0)
