@@ -1,3 +1,4 @@
+// The rest of the back office, as far as this page names it: the page only constructs CCategory.
 namespace BackOfficeClass
 {
     public class CCategory
