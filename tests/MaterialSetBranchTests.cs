@@ -78,11 +78,13 @@ public class MaterialSetBranchTests
         Open();
         Assert.Equal(new[] { "9003", "9005" }, Rows("GvProductleve").Select(r => r.Id));
         Assert.Contains("onmouseover=\"currentcolor=this.style.backgroundColor;", html);
-        Post("bntOk", Box("GvProductleve", "9003"), Box("GvProductleve", "9005"));
-        Assert.Equal("9002,9003,9005", Group());
+        Post("bntOk", Box("GvProductleve", "9003"));
+        Assert.Equal("9002,9003", Group());
         Assert.Contains("alert('ทำรายการเรียบร้อย');", html);
-        Assert.Equal(new[] { "9002", "9003", "9005" }, Rows("GvBranch").Select(r => r.Id));
-        Assert.Empty(Rows("GvProductleve"));
+        Assert.Equal(new[] { ("9002", true), ("9003", true), ("9005", false) }, Rows("GvBranch").Select(r => (r.Id, r.Ticked)));
+        Assert.Equal(new[] { "9005" }, Rows("GvProductleve").Select(r => r.Id));
+        Post("bntDeleteShop", Rows("GvBranch").Where(r => r.Ticked).Select(r => r.Name).ToArray());
+        Assert.Equal("9002,9003", Group());
     }
 
     [Fact]

@@ -262,7 +262,7 @@ public class MaterialSetBranch : System.Web.UI.Page
             try
             {
                 objDB.sqlExecute(sqlIn, objConn);
-                IntProductBranch();
+                createShopList();
                 IntProductLevel();
                 if (iLang == 2)
                 {
