@@ -49,7 +49,7 @@ public class MaterialSetBranch : System.Web.UI.Page
         }
         int iLang = Convert.ToInt32(Session["LangID"]);
         setTheme(iLang);
-        objConn = objDB .EstablishConnection();
+        objConn = objDB.EstablishConnection();
         if (!IsPostBack)
         {
 
