@@ -57,7 +57,7 @@ public class MaterialSetBranch : System.Web.UI.Page
             {
                 KeyID = Request.QueryString["KeyID"].ToString();
                 createShopList();
-                IntProductLevel();
+                InitProductLevel();
             }
             
         }
@@ -145,7 +145,7 @@ public class MaterialSetBranch : System.Web.UI.Page
         return productIDList;
     }
 
-    private void IntProductBranch()
+    private void InitProductBranch()
     {
 
         DataTable dt = new DataTable();
@@ -182,7 +182,7 @@ public class MaterialSetBranch : System.Web.UI.Page
         }
     }
 
-    private void IntProductLevel()
+    private void InitProductLevel()
     {
 
         DataTable dt = new DataTable();
@@ -263,7 +263,7 @@ public class MaterialSetBranch : System.Web.UI.Page
             {
                 objDB.sqlExecute(sqlIn, objConn);
                 createShopList();
-                IntProductLevel();
+                InitProductLevel();
                 if (iLang == 2)
                 {
                     script = "alert('ทำรายการเรียบร้อย');";
